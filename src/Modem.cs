@@ -789,7 +789,7 @@ namespace GsmReader
                  * В течении данного таймаута посылаются остальные байты предыдущей команды.
                  * Если игнорировать ещё остававшиеся в буфере байты, то можно связать неверно ответ на команду
                  */
-                _Serial.ReadExisting();
+                _Serial.DiscardInBuffer();
                 // This allows about 20 bit-times per character plus 100 ms. For example, 10 chars
                 // at 9600 baud give 20 + 100 = 120 ms.
                 _Serial.WriteTimeout = ((int)((command.Length * 20000.0) / (double)_Serial.BaudRate)) + 100;
@@ -924,6 +924,7 @@ namespace GsmReader
             {
                 if (AtCommand("AT+CENG?", true, new string[] { "OK", "ERROR", "+CME ERROR" }, out responce, 300) == 0)
                 {
+                    dataCorrupted = false;
                     int count = -1;
                     int data = 0;
                     for (int j = 0; j < responce.Length; j++)
