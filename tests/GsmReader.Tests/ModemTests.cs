@@ -57,6 +57,20 @@ namespace GsmReader.Tests
         }
 
         [Fact]
+        public void AtCommandReturnsReplyAndWhichAnswerCame()
+        {
+            using (StandIn standIn = new StandIn(StandIn.Sample("cinterion.txt")))
+            {
+                Modem modem = standIn.Open();
+                string[] reply;
+                Assert.Equal(0, modem.AtCommand("AT+CIMI", true, new[] { "OK", "ERROR" }, out reply, 100));
+                Assert.Equal(new[] { "001010123456789", "OK" }, reply);
+                Assert.Equal(1, modem.AtCommand("AT+CPIN?", true, new[] { "OK", "ERROR" }, out reply, 100));
+                Assert.Equal(new[] { "ERROR" }, reply);
+            }
+        }
+
+        [Fact]
         public void UpdateModemInfoReadsIdentity()
         {
             using (StandIn standIn = new StandIn(StandIn.Sample("cinterion.txt")))
