@@ -12,7 +12,8 @@ namespace GsmReader
     /// lines that the reply file gives for exactly that command, each as CR LF, line, CR LF. A
     /// command that the file does not list is answered ERROR. It computes nothing else.
     /// The reply file holds blocks separated by blank lines; a block's first line is the command,
-    /// the rest are its reply lines, the final OK or ERROR included.
+    /// the rest are its reply lines, the final OK or ERROR included. A file may open with a line
+    /// that says what it is: no command matches it.
     /// </summary>
     static class ModemStandIn
     {
