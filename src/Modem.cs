@@ -285,8 +285,8 @@ namespace GsmReader
             }
 
             res = AtCommand("AT+COPS?", true, new string[] { "OK", "ERROR" }, out responce, 200);
-            // The field shows "???" unless a name is found after the second comma. The surrounding
-            // quotes are trimmed, so `+COPS: 0,0,"Name"` gives Name.
+            // The field shows "???" unless a name is found after the second comma. It ends at the
+            // next comma and its quotes are trimmed, so `+COPS: 0,0,"Name",2` gives Name.
             _Info.Operator = "???";
             if (res == 0)
             {
@@ -301,7 +301,7 @@ namespace GsmReader
                             if (responce[0].Length > index + 1)
                             {
                                 //название оператора
-                                _Info.Operator = responce[0].Substring(index + 1).Trim(new char[] { '"' });
+                                _Info.Operator = responce[0].Substring(index + 1).Split(',')[0].Trim(new char[] { '"' });
                             }
                         }
                     }
@@ -581,10 +581,12 @@ namespace GsmReader
                             {
                                 cell[0].RSSI = (int.Parse(match.Value));
                             }
-                            // This reads index 13, though only 12 fields are checked, so a
-                            // 13-field 2G reply throws here.
-                            cell[0].RxLev = (data[13]);
-                            cell[0].PWR = (data[12]);
+                            // A shorter 2G reply, such as 12 or 13 fields, leaves these at their
+                            // placeholders.
+                            if (data.Length >= 14)
+                                cell[0].RxLev = (data[13]);
+                            if (data.Length >= 13)
+                                cell[0].PWR = (data[12]);
                             cell[0].C1 = (data[7]);
                             cell[0].C2 = (data[8]);
                         }

@@ -156,6 +156,8 @@ namespace GsmReader.Tests
                 "128 -98 ?? 8192 ???? ???"
             }, Describe(cells));
             Assert.Equal("33", cells[0].PWR);
+            string idle = StandIn.Sample("ehs5-2g.txt").Replace(",33,-105,NOCONN", ",NOCONN");
+            Assert.Equal("50 -68 ?? 3C4D 1A2B ???", Describe(ReadCells(idle))[0]);
         }
 
         [Fact]
