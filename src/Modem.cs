@@ -173,7 +173,6 @@ namespace GsmReader
         /// </summary>
         public void UpdateModemInfo()
         {
-            string str = string.Empty;
             string[] responce = null;
             int res = -1;
 
@@ -328,12 +327,9 @@ namespace GsmReader
         /// </summary>
         public static int Convert(string str)
         {
-            List<byte> bytes = new List<byte>();
-
-            int curByte, i, ret;
+            int i, ret;
 
             i = 0;
-            curByte = 0;
             ret = 0;
 
             if (str.Length > 8)
@@ -441,7 +437,6 @@ namespace GsmReader
         /// </summary>
         public CellInfo[] CinterionUpdateCellInfo()
         {
-            string str = string.Empty;
             string[] responce = null;
             CellInfo[] cell = new CellInfo[7];
             for (int i = 0; i < 7; i++)
@@ -536,7 +531,6 @@ namespace GsmReader
         /// </summary>
         public CellInfo[] EHS5UpdateCellInfo()
         {
-            string str = string.Empty;
             string[] responce = null;
             CellInfo[] cell = new CellInfo[7];
             for (int i = 0; i < 7; i++)
@@ -914,7 +908,6 @@ namespace GsmReader
         /// </summary>
         public CellInfo[] SimcomUpdateCellInfo(string oldcellid)
         {
-            string str = string.Empty;
             string[] responce = null;
             CellInfo[] cell = new CellInfo[7];
             for (int i = 0; i < 7; i++)
@@ -1168,7 +1161,6 @@ namespace GsmReader
         /// </summary>
         public CellInfo[] TelitUpdateCellInfo()
         {
-            string str = string.Empty;
             string[] responce = null;
             CellInfo[] cell = new CellInfo[7];
             for (int i = 0; i < 7; i++)
