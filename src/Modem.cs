@@ -382,7 +382,7 @@ namespace GsmReader
             else
             {
                 int res;
-                if (int.TryParse(str, out res) == true)
+                if (int.TryParse(str, out res))
                     return res;
                 else
                     return defval;
@@ -563,9 +563,9 @@ namespace GsmReader
                         // is clamped to -113, and PWR, C1 and C2 stay unset.
                         if (data[0].Equals("2G"))
                         {
-                            cell[0].LAC = (data[5]);
-                            cell[0].Cell = (data[6]);
-                            cell[0].Channel = (data[1]);
+                            cell[0].LAC = data[5];
+                            cell[0].Cell = data[6];
+                            cell[0].Channel = data[1];
                             Match match = Regex.Match(data[2], @"^-\d{2,3}");
                             if (!match.Success)
                             {
@@ -573,22 +573,22 @@ namespace GsmReader
                             }
                             else
                             {
-                                cell[0].RSSI = (int.Parse(match.Value));
+                                cell[0].RSSI = int.Parse(match.Value);
                             }
                             // A shorter 2G reply, such as 12 or 13 fields, leaves these at their
                             // placeholders.
                             if (data.Length >= 14)
-                                cell[0].RxLev = (data[13]);
+                                cell[0].RxLev = data[13];
                             if (data.Length >= 13)
-                                cell[0].PWR = (data[12]);
-                            cell[0].C1 = (data[7]);
-                            cell[0].C2 = (data[8]);
+                                cell[0].PWR = data[12];
+                            cell[0].C1 = data[7];
+                            cell[0].C2 = data[8];
                         }
                         else if (data[0].Equals("3G"))
                         {
-                            cell[0].LAC = (data[7]);
-                            cell[0].Cell = (data[8]);
-                            cell[0].Channel = (data[1]);
+                            cell[0].LAC = data[7];
+                            cell[0].Cell = data[8];
+                            cell[0].Channel = data[1];
                             Match match = Regex.Match(data[4], @"^-\d{2,3}");
                             if (!match.Success)
                             {
@@ -596,11 +596,11 @@ namespace GsmReader
                             }
                             else
                             {
-                                cell[0].RSSI = (int.Parse(match.Value));
+                                cell[0].RSSI = int.Parse(match.Value);
                                 if (cell[0].RSSI < -113)
                                     cell[0].RSSI = -113;
                             }
-                            cell[0].RxLev = (data[10]);
+                            cell[0].RxLev = data[10];
                         }
                         break;
                     }
@@ -650,7 +650,7 @@ namespace GsmReader
                             if (data.Length < 11)
                                 break;
 
-                            cell[i].Channel = (data[0]);
+                            cell[i].Channel = data[0];
 
                             Match match = Regex.Match(data[2], @"^-\d{2,3}");
                             if (!match.Success)
@@ -659,11 +659,11 @@ namespace GsmReader
                             }
                             else
                             {
-                                cell[i].RSSI = (int.Parse(match.Value));
+                                cell[i].RSSI = int.Parse(match.Value);
                             }
                             if (cell[i].RSSI < -113)
                                 cell[i].RSSI = -113;
-                            cell[i].Cell = (data[10]);
+                            cell[i].Cell = data[10];
                         }
                         #endregion
                         break;
@@ -696,10 +696,10 @@ namespace GsmReader
                             if (i > 6)
                                 break;
                             string[] data = s.Split(new char[] { ',' });
-                            if (data.Length < 8 || data.Length < 8)
+                            if (data.Length < 8)
                                 break;
 
-                            cell[i].Channel = (data[0]);
+                            cell[i].Channel = data[0];
 
                             Match match = Regex.Match(data[3], @"^-\d{2,3}");
                             if (!match.Success)
@@ -708,11 +708,11 @@ namespace GsmReader
                             }
                             else
                             {
-                                cell[i].RSSI = (int.Parse(match.Value));
+                                cell[i].RSSI = int.Parse(match.Value);
                             }
                             if (cell[i].RSSI < -113)
                                 cell[i].RSSI = -113;
-                            cell[i].RxLev = (data[5]);
+                            cell[i].RxLev = data[5];
                         }
                         break;
                         #endregion
@@ -788,7 +788,7 @@ namespace GsmReader
                 _Serial.DiscardInBuffer();
                 // This allows about 20 bit-times per character plus 100 ms. For example, 10 chars
                 // at 9600 baud give 20 + 100 = 120 ms.
-                _Serial.WriteTimeout = ((int)((command.Length * 20000.0) / (double)_Serial.BaudRate)) + 100;
+                _Serial.WriteTimeout = (int)(command.Length * 20000.0 / _Serial.BaudRate) + 100;
                 _Serial.WriteLine(command);
             }
             catch (Exception)
@@ -961,7 +961,7 @@ namespace GsmReader
                                                 dataCorrupted = true;
                                                 break;
                                             }
-                                            cell[count].Channel = (data2[1]);
+                                            cell[count].Channel = data2[1];
                                         }
                                         if (data2.Length >= 3)
                                         {
@@ -1018,7 +1018,7 @@ namespace GsmReader
                                                     dataCorrupted = true;
                                                     break;
                                                 }
-                                                cell[count].BSIC = (data2[6].ToUpper());
+                                                cell[count].BSIC = data2[6].ToUpper();
                                             }
                                             if (data2.Length >= 8)
                                             {
@@ -1032,7 +1032,7 @@ namespace GsmReader
                                                     dataCorrupted = true;
                                                     break;
                                                 }
-                                                cell[count].Cell = (data2[7].ToUpper());
+                                                cell[count].Cell = data2[7].ToUpper();
                                             }
                                             if (data2.Length >= 9)
                                             {
@@ -1046,7 +1046,7 @@ namespace GsmReader
                                                     dataCorrupted = true;
                                                     break;
                                                 }
-                                                cell[count].RxLev = (data2[8]);
+                                                cell[count].RxLev = data2[8];
                                             }
                                             if (data2.Length >= 10)
                                             {
@@ -1060,7 +1060,7 @@ namespace GsmReader
                                                     dataCorrupted = true;
                                                     break;
                                                 }
-                                                cell[count].PWR = (data2[9].ToUpper());
+                                                cell[count].PWR = data2[9].ToUpper();
                                             }
                                             if (data2.Length >= 11)
                                             {
@@ -1074,7 +1074,7 @@ namespace GsmReader
                                                     dataCorrupted = true;
                                                     break;
                                                 }
-                                                cell[count].LAC = (data2[10].ToUpper());
+                                                cell[count].LAC = data2[10].ToUpper();
                                             }
                                         }
                                         else
@@ -1091,7 +1091,7 @@ namespace GsmReader
                                                     dataCorrupted = true;
                                                     break;
                                                 }
-                                                cell[count].BSIC = (data2[3].ToUpper());
+                                                cell[count].BSIC = data2[3].ToUpper();
                                             }
                                             if (data2.Length >= 5)
                                             {
@@ -1105,7 +1105,7 @@ namespace GsmReader
                                                     dataCorrupted = true;
                                                     break;
                                                 }
-                                                cell[count].Cell = (data2[4].ToUpper());
+                                                cell[count].Cell = data2[4].ToUpper();
                                             }
                                         }
                                     }
@@ -1136,7 +1136,7 @@ namespace GsmReader
                                 if (data[2].Length != 4)
                                     continue;
                                 if (Regex.IsMatch(data[2], @"[0-9A-Fa-f]"))
-                                    cell[0].LAC = (data[2].ToUpper());
+                                    cell[0].LAC = data[2].ToUpper();
                                 else
                                     continue;
                             }
@@ -1145,7 +1145,7 @@ namespace GsmReader
                             break;
                         if (data[3].Length == 4 && Regex.IsMatch(data[3], @"[0-9A-Fa-f]"))
                         {
-                            cell[0].Cell = (data[3].ToUpper());
+                            cell[0].Cell = data[3].ToUpper();
                             break;
                         }
                     }
@@ -1192,10 +1192,10 @@ namespace GsmReader
                                 }
                                 if (count >= 0 && count <= 6)
                                 {
-                                    cell[count].BSIC = (data[2]);
-                                    cell[count].LAC = (data[3]);
-                                    cell[count].Cell = (data[4]);
-                                    cell[count].Channel = (data[5]);
+                                    cell[count].BSIC = data[2];
+                                    cell[count].LAC = data[3];
+                                    cell[count].Cell = data[4];
+                                    cell[count].Channel = data[5];
                                     Match match = Regex.Match(data[6], @"^-\d{2,3}");
                                     if (!match.Success)
                                     {
@@ -1203,7 +1203,7 @@ namespace GsmReader
                                     }
                                     else
                                     {
-                                        cell[count].RSSI = (int.Parse(match.Value));
+                                        cell[count].RSSI = int.Parse(match.Value);
                                     }
                                     cell[count].C1 = data[7];
                                     cell[count].C2 = data[8];
