@@ -921,7 +921,7 @@ namespace GsmReader
                 {
                     dataCorrupted = false;
                     int count = -1;
-                    int data = 0;
+                    int expected = 0;
                     for (int j = 0; j < responce.Length; j++)
                     {
                         string s = responce[j];
@@ -932,50 +932,50 @@ namespace GsmReader
                             {
                                 index += 6;
                                 s = s.Substring(index).Trim();
-                                string[] data2 = s.Split(new char[] { ',', ' ', '"' }, StringSplitOptions.RemoveEmptyEntries);
+                                string[] data = s.Split(new char[] { ',', ' ', '"' }, StringSplitOptions.RemoveEmptyEntries);
 
-                                if (data2.Length >= 3)
+                                if (data.Length >= 3)
                                 {
-                                    int.TryParse(data2[0], out count);
+                                    int.TryParse(data[0], out count);
 
                                     if (count >= 0 && count <= 6)
                                     {
                                         // The lines must be numbered consecutively from 0, so a
                                         // partial or reordered reply is rejected.
-                                        if (count != data)
+                                        if (count != expected)
                                         {
                                             dataCorrupted = true;
                                             break;
                                         }
-                                        data++;
+                                        expected++;
 
-                                        if (data2.Length >= 2)
+                                        if (data.Length >= 2)
                                         {
-                                            if (data2[1].Length != 4)
+                                            if (data[1].Length != 4)
                                             {
                                                 dataCorrupted = true;
                                                 break;
                                             }
-                                            if (!Regex.IsMatch(data2[1], @"[0-9]"))
+                                            if (!Regex.IsMatch(data[1], @"[0-9]"))
                                             {
                                                 dataCorrupted = true;
                                                 break;
                                             }
-                                            cell[count].Channel = data2[1];
+                                            cell[count].Channel = data[1];
                                         }
-                                        if (data2.Length >= 3)
+                                        if (data.Length >= 3)
                                         {
-                                            if (data2[2].Length != 2)
+                                            if (data[2].Length != 2)
                                             {
                                                 dataCorrupted = true;
                                                 break;
                                             }
-                                            if (!Regex.IsMatch(data2[2], @"[0-9]"))
+                                            if (!Regex.IsMatch(data[2], @"[0-9]"))
                                             {
                                                 dataCorrupted = true;
                                                 break;
                                             }
-                                            if (-1 != (cell[count].RSSI = Parse(data2[2], -113)))
+                                            if (-1 != (cell[count].RSSI = Parse(data[2], -113)))
                                             {
                                                 // The raw 0..66 is shifted to -113..-47 dBm, and
                                                 // out-of-range values become -113. A raw "-1" stays
@@ -988,7 +988,7 @@ namespace GsmReader
                                         }
                                         if (count == 0)
                                         {
-                                            if (data2.Length < 8)
+                                            if (data.Length < 8)
                                             {
                                                 dataCorrupted = true;
                                                 break;
@@ -997,115 +997,115 @@ namespace GsmReader
                                             // the data is accepted. This assignment only changes
                                             // the parameter, so the next retry within this call
                                             // sees the new id.
-                                            if (data2[7].ToUpper() != oldcellid)
+                                            if (data[7].ToUpper() != oldcellid)
                                             {
-                                                if (data2.Length >= 8)
+                                                if (data.Length >= 8)
                                                 {
-                                                    oldcellid = data2[7].ToUpper();
+                                                    oldcellid = data[7].ToUpper();
                                                 }
                                                 dataCorrupted = true;
                                                 break;
                                             }
-                                            if (data2.Length >= 7)
+                                            if (data.Length >= 7)
                                             {
-                                                if (data2[6].Length != 2)
+                                                if (data[6].Length != 2)
                                                 {
                                                     dataCorrupted = true;
                                                     break;
                                                 }
-                                                if (data2[6] != "??" && !Regex.IsMatch(data2[6], @"[0-9]"))
+                                                if (data[6] != "??" && !Regex.IsMatch(data[6], @"[0-9]"))
                                                 {
                                                     dataCorrupted = true;
                                                     break;
                                                 }
-                                                cell[count].BSIC = data2[6].ToUpper();
+                                                cell[count].BSIC = data[6].ToUpper();
                                             }
-                                            if (data2.Length >= 8)
+                                            if (data.Length >= 8)
                                             {
-                                                if (data2[7].Length != 4)
+                                                if (data[7].Length != 4)
                                                 {
                                                     dataCorrupted = true;
                                                     break;
                                                 }
-                                                if (data2[7] != "????" && !Regex.IsMatch(data2[7], @"[0-9A-Fa-f]"))
+                                                if (data[7] != "????" && !Regex.IsMatch(data[7], @"[0-9A-Fa-f]"))
                                                 {
                                                     dataCorrupted = true;
                                                     break;
                                                 }
-                                                cell[count].Cell = data2[7].ToUpper();
+                                                cell[count].Cell = data[7].ToUpper();
                                             }
-                                            if (data2.Length >= 9)
+                                            if (data.Length >= 9)
                                             {
-                                                if (data2[8].Length != 2)
+                                                if (data[8].Length != 2)
                                                 {
                                                     dataCorrupted = true;
                                                     break;
                                                 }
-                                                if (data2[8] != "??" && !Regex.IsMatch(data2[8], @"[0-9]"))
+                                                if (data[8] != "??" && !Regex.IsMatch(data[8], @"[0-9]"))
                                                 {
                                                     dataCorrupted = true;
                                                     break;
                                                 }
-                                                cell[count].RxLev = data2[8];
+                                                cell[count].RxLev = data[8];
                                             }
-                                            if (data2.Length >= 10)
+                                            if (data.Length >= 10)
                                             {
-                                                if (data2[9].Length != 2)
+                                                if (data[9].Length != 2)
                                                 {
                                                     dataCorrupted = true;
                                                     break;
                                                 }
-                                                if (data2[9] != "??" && !Regex.IsMatch(data2[9], @"[0-9]"))
+                                                if (data[9] != "??" && !Regex.IsMatch(data[9], @"[0-9]"))
                                                 {
                                                     dataCorrupted = true;
                                                     break;
                                                 }
-                                                cell[count].PWR = data2[9].ToUpper();
+                                                cell[count].PWR = data[9].ToUpper();
                                             }
-                                            if (data2.Length >= 11)
+                                            if (data.Length >= 11)
                                             {
-                                                if (data2[10].Length != 4)
+                                                if (data[10].Length != 4)
                                                 {
                                                     dataCorrupted = true;
                                                     break;
                                                 }
-                                                if (data2[10] != "????" && !Regex.IsMatch(data2[10], @"[0-9A-Fa-f]"))
+                                                if (data[10] != "????" && !Regex.IsMatch(data[10], @"[0-9A-Fa-f]"))
                                                 {
                                                     dataCorrupted = true;
                                                     break;
                                                 }
-                                                cell[count].LAC = data2[10].ToUpper();
+                                                cell[count].LAC = data[10].ToUpper();
                                             }
                                         }
                                         else
                                         {
-                                            if (data2.Length >= 4)
+                                            if (data.Length >= 4)
                                             {
-                                                if (data2[3].Length != 2)
+                                                if (data[3].Length != 2)
                                                 {
                                                     dataCorrupted = true;
                                                     break;
                                                 }
-                                                if (data2[3] != "??" && !Regex.IsMatch(data2[3], @"[0-9]"))
+                                                if (data[3] != "??" && !Regex.IsMatch(data[3], @"[0-9]"))
                                                 {
                                                     dataCorrupted = true;
                                                     break;
                                                 }
-                                                cell[count].BSIC = data2[3].ToUpper();
+                                                cell[count].BSIC = data[3].ToUpper();
                                             }
-                                            if (data2.Length >= 5)
+                                            if (data.Length >= 5)
                                             {
-                                                if (data2[4].Length != 4)
+                                                if (data[4].Length != 4)
                                                 {
                                                     dataCorrupted = true;
                                                     break;
                                                 }
-                                                if (data2[4] != "????" && !Regex.IsMatch(data2[4], @"[0-9A-Fa-f]"))
+                                                if (data[4] != "????" && !Regex.IsMatch(data[4], @"[0-9A-Fa-f]"))
                                                 {
                                                     dataCorrupted = true;
                                                     break;
                                                 }
-                                                cell[count].Cell = data2[4].ToUpper();
+                                                cell[count].Cell = data[4].ToUpper();
                                             }
                                         }
                                     }
