@@ -730,9 +730,9 @@ namespace GsmReader
         /// <summary>
         /// Выполняет указанную команду, приостанавливает выполнение до тех пор, пока команда не вернёт статус OK, +CME ERROR или ERROR или пока не пройдёт указанный интервал
         /// </summary>
-        /// <param name="Command">Команда, которую необходимо выполнить</param>
+        /// <param name="command">Команда, которую необходимо выполнить</param>
         /// <param name="check">Ответ, при котором успешно завершается выполнение команды</param>
-        /// <param name="timeout">Таймаут выполнения команды в миллисекундах</param>
+        /// <param name="bytes">Ожидаемая длина ответа в байтах: по ней и скорости порта считается таймаут</param>
         /// <returns>Строки, которые вернул модем, если код результата 0 и -1 в случае ошибки</returns>
         public int AtCommand(string command, bool wait, string check, out string[] responce, int bytes)
         {
@@ -742,9 +742,9 @@ namespace GsmReader
         /// <summary>
         /// Выполняет указанную команду, приостанавливает выполнение до тех пор, пока команда не вернёт статус OK, +CME ERROR или ERROR или пока не пройдёт указанный интервал
         /// </summary>
-        /// <param name="Command">Команда, которую необходимо выполнить</param>
+        /// <param name="command">Команда, которую необходимо выполнить</param>
         /// <param name="check">Ответ, при котором успешно завершается выполнение команды</param>
-        /// <param name="timeout">Таймаут выполнения команды в миллисекундах</param>
+        /// <param name="bytes">Ожидаемая длина ответа в байтах: по ней и скорости порта считается таймаут</param>
         /// <returns>Строки, которые вернул модем, если код результата 0 и -1 в случае ошибки</returns>
         public int AtCommand(string command, bool wait, string check, int bytes)
         {
@@ -754,9 +754,9 @@ namespace GsmReader
         /// <summary>
         /// Выполняет указанную команду, приостанавливает выполнение до тех пор, пока команда не вернёт статус OK, +CME ERROR или ERROR или пока не пройдёт указанный интервал
         /// </summary>
-        /// <param name="Command">Команда, которую необходимо выполнить</param>
+        /// <param name="command">Команда, которую необходимо выполнить</param>
         /// <param name="check">Ответ, при котором успешно завершается выполнение команды</param>
-        /// <param name="timeout">Таймаут выполнения команды в миллисекундах</param>
+        /// <param name="bytes">Ожидаемая длина ответа в байтах: по ней и скорости порта считается таймаут</param>
         /// <returns>Строки, которые вернул модем, если код результата 0 и -1 в случае ошибки</returns>
         public int AtCommand(string command, bool wait, string[] check, int bytes)
         {
@@ -766,9 +766,9 @@ namespace GsmReader
         /// <summary>
         /// Выполняет указанную команду, приостанавливает выполнение до тех пор, пока команда не вернёт статус OK, +CME ERROR или ERROR или пока не пройдёт указанный интервал
         /// </summary>
-        /// <param name="Command">Команда, которую необходимо выполнить</param>
+        /// <param name="command">Команда, которую необходимо выполнить</param>
         /// <param name="check">Ответ, при котором успешно завершается выполнение команды</param>
-        /// <param name="timeout">Таймаут выполнения команды в миллисекундах</param>
+        /// <param name="bytes">Ожидаемая длина ответа в байтах: по ней и скорости порта считается таймаут</param>
         /// <returns>Строки, которые вернул модем, если код результата 0 и -1 в случае ошибки</returns>
         public int AtCommand(string command, bool wait, string[] check, out string[] responce, int bytes)
         {
