@@ -47,11 +47,11 @@ namespace GsmReader
                     if (n >= 306 && n <= 340) return "GSM-480";
                     if (n >= 350 && n <= 425) return "TGSM-810";
                     if (n >= 438 && n <= 511) return "GSM-750";
-                    // Channels 512-810 are shared by two bands, so Program.BPI picks which one to
-                    // show.
+                    // Channels 512-810 are shared by two bands, so Program.Gsm1800 picks which one
+                    // to show.
                     if (n >= 512 && n <= 810)
                     {
-                        return Program.BPI ? "GSM-1800" : "GSM-1900";
+                        return Program.Gsm1800 ? "GSM-1800" : "GSM-1900";
                     }
                     if (n >= 811 && n <= 885) return "GSM-1800"; // GSM 1800 band
                     if (n >= 955 && n <= 974) return "RGSM-900";

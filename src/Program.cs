@@ -6,9 +6,10 @@ namespace GsmReader
     static class Program
     {
         /// <summary>
-        /// Set to true before the main form is created. Code outside this file reads it.
+        /// Picks the band of channels 512 to 810: GSM-1800 when true, GSM-1900 when false. It is
+        /// set to true before the main form is created.
         /// </summary>
-        public static bool BPI { get; set; }
+        public static bool Gsm1800 { get; set; }
 
         /// <summary>
         /// Главная точка входа для приложения.
@@ -16,7 +17,7 @@ namespace GsmReader
         [STAThread]
         static void Main()
         {
-            BPI = true;
+            Gsm1800 = true;
             Application.EnableVisualStyles();
             Application.SetCompatibleTextRenderingDefault(false);
             Application.Run(new MainForm());

@@ -20,9 +20,9 @@ namespace GsmReader.Tests
         [InlineData("10562", false, "UMTS-2100")]
         [InlineData("126", false, "???")]
         [InlineData("????", false, "???")]
-        public void GSMBandFollowsChannel(string channel, bool bpi, string band)
+        public void GSMBandFollowsChannel(string channel, bool gsm1800, string band)
         {
-            Program.BPI = bpi;
+            Program.Gsm1800 = gsm1800;
             Assert.Equal(band, new CellInfo { Channel = channel }.GSMBand);
         }
 
